@@ -1,0 +1,16 @@
+namespace KactusDiscovery
+{
+    using System.ServiceModel;
+
+    public class ServiceWrapper<T>
+    {
+        public T Channel { get; private set; }
+
+        public ServiceWrapper(string valueA, string valueB)
+        {
+            NetTcpBinding vBinding = new NetTcpBinding(SecurityMode.None);
+            EndpointAddress vAddress = new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/" + typeof(T).Name);
+            Channel = new ChannelFactory<T>(vBinding, vAddress).CreateChannel();
+        }
+    }
+}
