@@ -16,7 +16,6 @@ namespace AppServer
         class Provider
         {
             public byte[] Data;
-            public string CommandText;
             public object Params;
         }
 
@@ -164,9 +163,7 @@ namespace AppServer
         public void AS_Execute(string ProviderName, string CommandText, ref object Params, ref object OwnerData)
         {
             Received("AS_Execute", ProviderName + " " + CommandText);
-            Provider vProvider = Find(ProviderName, true);
-            vProvider.CommandText = CommandText;
-            vProvider.Params = Params;
+            Find(ProviderName, true).Params = Params;
         }
 
         public object AS_GetParams(string ProviderName, ref object OwnerData)
