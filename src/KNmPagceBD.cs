@@ -42,22 +42,12 @@ namespace KNmPagceBD
             catch (System.ServiceModel.CommunicationException CommEx)
             {
                 InicializaServer();
-                object vObjRes = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (vObjRes == null)
-                {
-                    return DBNull.Value;
-                }
-                return vObjRes;
+                throw new System.Runtime.InteropServices.COMException(CommEx.GetType().FullName + CommEx.Message);
             }
             catch (TimeoutException vexTimeoutException)
             {
                 InicializaServer();
-                object vObjRes = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (vObjRes == null)
-                {
-                    return DBNull.Value;
-                }
-                return vObjRes;
+                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + vexTimeoutException.Message);
             }
             catch (Exception Ex)
             {
@@ -284,14 +274,14 @@ namespace KNmPagceBD
             {
                 p_data_out = 0;
                 p_txtError = CommEx.Message;
-                return 0;
+                return 1;
 
             }
             catch (TimeoutException vexTimeoutException)
             {
                 p_data_out = 0;
                 p_txtError = vexTimeoutException.Message;
-                return 0;
+                return 1;
             }
             catch (Exception Ex)
             {
@@ -486,21 +476,13 @@ namespace KNmPagceBD
             catch (System.ServiceModel.CommunicationException CommEx)
             {
                 InicializaServer();
-                object[] vData = (object[])pDataIN;
-                object[] vData_out;
-                int vResult = com.EjecutarSQL(vData, out vData_out, out pStError);
-                pDataOUT = vData_out;
-                return vResult;
+                throw new System.Runtime.InteropServices.COMException(CommEx.GetType().FullName + "  " + CommEx.Message);
 
             }
             catch (TimeoutException vexTimeoutException)
             {
                 InicializaServer();
-                object[] vData = (object[])pDataIN;
-                object[] vData_out;
-                int vResult = com.EjecutarSQL(vData, out vData_out, out pStError);
-                pDataOUT = vData_out;
-                return vResult;
+                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + "  " + vexTimeoutException.Message);
 
             }
             catch (Exception Ex)
@@ -533,6 +515,10 @@ namespace KNmPagceBD
         {
             g_valueA = valueA;
             g_valueB = valueB;
+            if (com != null)
+            {
+                ((System.ServiceModel.IClientChannel)com).Abort();
+            }
             com = new ServiceWrapper<KNmPagceBD.ServiceReference.IPageService>(valueA, valueB).Channel;
         }
 

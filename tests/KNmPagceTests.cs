@@ -6,6 +6,7 @@ namespace KNmPagceBD.Tests
     using System.Net.Sockets;
     using System.Runtime.InteropServices;
     using System.ServiceModel;
+    using System.Text.RegularExpressions;
     using AppServer;
     using Xunit;
 
@@ -173,6 +174,51 @@ namespace KNmPagceBD.Tests
             string vError;
             COMException vex = Assert.Throws<COMException>(() => vPagce.EjecutarSQL(new object[] { "SELECT 1" }, out vDataOut, out vError));
             Assert.Equal("Usuario o clave incorrectos", vex.Message);
+        }
+
+        class ServerLog : StringWriter
+        {
+            public Action Dropped;
+
+            public override void WriteLine(string value)
+            {
+                base.WriteLine(value);
+                Action vDrop = Dropped;
+                Dropped = null;
+                if (vDrop != null)
+                {
+                    vDrop();
+                }
+            }
+        }
+
+        [Fact]
+        public void DroppedReply_ReconnectsAndReportsWithoutSendingAgain()
+        {
+            Login();
+            TextWriter vOut = Console.Out;
+            ServerLog vPrinted = new ServerLog();
+            Action vDropReply = () => OperationContext.Current.Channel.Abort();
+            Console.SetOut(vPrinted);
+            object vOwner = null;
+            object vDataOut;
+            string vError;
+            int vCount;
+            try
+            {
+                vPrinted.Dropped = vDropReply;
+                Assert.Throws<COMException>(() => vPagce.AS_ApplyUpdates("Lineas", new byte[] { 7 }, -1, out vCount, ref vOwner));
+                vPrinted.Dropped = vDropReply;
+                Assert.Throws<COMException>(() => vPagce.EjecutarSQL(new object[] { "UPDATE" }, out vDataOut, out vError));
+            }
+            finally
+            {
+                Console.SetOut(vOut);
+            }
+            Assert.Single(Regex.Matches(vPrinted.ToString(), "AS_ApplyUpdates Lineas"));
+            Assert.Single(Regex.Matches(vPrinted.ToString(), "EjecutarSQL UPDATE"));
+            object vParams = DBNull.Value;
+            Assert.Equal(new byte[] { 7 }, vPagce.AS_GetRecords("Lineas", -1, out vCount, 0, null, ref vParams, ref vOwner));
         }
 
         [Fact]
