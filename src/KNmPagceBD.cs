@@ -16,8 +16,8 @@ namespace KNmPagceBD
         private object g_data_in;
         private object g_data_out;
         private string g_Txterror;
-        private string g_valueA;
-        private string g_valueB;
+        private string g_Servidor;
+        private string g_Puerto;
 
         #endregion
         #region Metodos
@@ -504,22 +504,22 @@ namespace KNmPagceBD
 
         private void InicializaServer()
         {
-            this.Set_Appserver(g_valueA, g_valueB);
+            this.Set_Appserver(g_Servidor, g_Puerto);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new System.Runtime.InteropServices.COMException(g_Txterror);
             }
         }
 
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string pStServidor, string pStPuerto)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_Servidor = pStServidor;
+            g_Puerto = pStPuerto;
             if (com != null)
             {
                 ((System.ServiceModel.IClientChannel)com).Abort();
             }
-            com = new ServiceWrapper<KNmPagceBD.ServiceReference.IPageService>(valueA, valueB).Channel;
+            com = new ServiceWrapper<KNmPagceBD.ServiceReference.IPageService>(pStServidor, pStPuerto).Channel;
         }
 
         private void OnChannelFaulted(object Sender, EventArgs Args)
@@ -554,7 +554,7 @@ namespace KNmPagceBD
 
     public interface IKNmPagce
     {
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string pStServidor, string pStPuerto);
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
         int Generic(object pDataIN, out object pDataOUT);
         DateTime BuscarFechaServidor();
