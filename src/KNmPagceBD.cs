@@ -131,7 +131,7 @@ namespace KNmPagceBD
             }
             catch (TimeoutException vexTimeoutException)
             {
-                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + g_MensajeInactividad);
 
             }
             catch (Exception Ex)
@@ -159,7 +159,7 @@ namespace KNmPagceBD
             }
             catch (TimeoutException vexTimeoutException)
             {
-                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + g_MensajeInactividad);
 
             }
             catch (Exception Ex)
@@ -188,7 +188,7 @@ namespace KNmPagceBD
             }
             catch (TimeoutException vexTimeoutException)
             {
-                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + g_MensajeInactividad);
 
             }
             catch (Exception Ex)
@@ -218,7 +218,7 @@ namespace KNmPagceBD
             }
             catch (TimeoutException vexTimeoutException)
             {
-                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + g_MensajeInactividad);
 
             }
             catch (Exception Ex)
@@ -244,7 +244,7 @@ namespace KNmPagceBD
             }
             catch (TimeoutException vexTimeoutException)
             {
-                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + g_MensajeInactividad);
 
             }
             catch (Exception Ex)
@@ -317,12 +317,12 @@ namespace KNmPagceBD
             }
             catch (System.ServiceModel.CommunicationException CommEx)
             {
-                throw new System.Runtime.InteropServices.COMException(CommEx.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(CommEx.GetType().FullName + g_MensajeInactividad);
 
             }
             catch (TimeoutException vexTimeoutException)
             {
-                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + g_MensajeInactividad);
 
             }
             catch (Exception Ex)
@@ -344,11 +344,11 @@ namespace KNmPagceBD
             }
             catch (System.ServiceModel.CommunicationException vexComunication)
             {
-                throw new System.Runtime.InteropServices.COMException(vexComunication.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(vexComunication.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (TimeoutException vexTimeoutException)
             {
-                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (Exception vex)
             {
@@ -368,11 +368,11 @@ namespace KNmPagceBD
             }
             catch (System.ServiceModel.CommunicationException vexComunication)
             {
-                throw new System.Runtime.InteropServices.COMException(vexComunication.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(vexComunication.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (TimeoutException vexTimeoutException)
             {
-                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (Exception vex)
             {
@@ -395,11 +395,11 @@ namespace KNmPagceBD
             }
             catch (System.ServiceModel.CommunicationException vexComunication)
             {
-                throw new System.Runtime.InteropServices.COMException(vexComunication.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(vexComunication.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (TimeoutException vexTimeoutException)
             {
-                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (Exception vex)
             {
@@ -421,11 +421,11 @@ namespace KNmPagceBD
             }
             catch (System.ServiceModel.CommunicationException vexComunication)
             {
-                throw new System.Runtime.InteropServices.COMException(vexComunication.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(vexComunication.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (TimeoutException vexTimeoutException)
             {
-                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (Exception vex)
             {
@@ -446,11 +446,11 @@ namespace KNmPagceBD
             }
             catch (System.ServiceModel.CommunicationException vexComunication)
             {
-                throw new System.Runtime.InteropServices.COMException(vexComunication.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(vexComunication.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (TimeoutException vexTimeoutException)
             {
-                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(vexTimeoutException.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (Exception vex)
             {
@@ -492,7 +492,7 @@ namespace KNmPagceBD
 
         }
 
-        private string Message = @"El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
+        private string g_MensajeInactividad = @"El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
 	    
         #endregion
 
