@@ -82,14 +82,14 @@ namespace KNmPagceBD
 
                 throw new System.Runtime.InteropServices.COMException(FaultEx.Message);
             }
-            catch (System.ServiceModel.CommunicationException CommEx)
+            catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
                 object Result = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref vObjParams, ref OwnerData);
                 Params = "";
                 return Result;
             }
-            catch (TimeoutException vexTimeoutException)
+            catch (TimeoutException)
             {
                 InicializaServer();
                 object Result = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref vObjParams, ref OwnerData);
@@ -123,7 +123,7 @@ namespace KNmPagceBD
 
                 throw new System.Runtime.InteropServices.COMException(FaultEx.Message);
             }
-            catch (System.ServiceModel.CommunicationException CommEx)
+            catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
                 return com.AS_DataRequest(ProviderName, vObjData);
@@ -151,7 +151,7 @@ namespace KNmPagceBD
 
                 throw new System.Runtime.InteropServices.COMException(FaultEx.Message);
             }
-            catch (System.ServiceModel.CommunicationException CommEx)
+            catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
                 return com.AS_GetProviderNames();
@@ -179,7 +179,7 @@ namespace KNmPagceBD
 
                 throw new System.Runtime.InteropServices.COMException(FaultEx.Message);
             }
-            catch (System.ServiceModel.CommunicationException CommEx)
+            catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
                 return com.AS_GetParams(ProviderName, ref OwnerData);
@@ -209,7 +209,7 @@ namespace KNmPagceBD
 
                 throw new System.Runtime.InteropServices.COMException(FaultEx.Message);
             }
-            catch (System.ServiceModel.CommunicationException CommEx)
+            catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
                 return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
