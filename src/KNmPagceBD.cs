@@ -412,8 +412,7 @@ namespace KNmPagceBD
             try
             {
                 object[] vData = (object[])pDataIN;
-                int vResult = com.GenerarRMT(vData);
-                return vResult;
+                return com.GenerarRMT(vData);
             }
             catch (System.ServiceModel.FaultException vexFault)
             {
